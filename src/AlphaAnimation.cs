@@ -46,7 +46,7 @@ namespace Game
         public override void Draw(SpriteBatch SB)
         {
             // only draw if playing
-            if (m_state != ANIMATION_STATES.PLAYING)
+            if (m_state != ANIM_STATE.ANIM_STATE_PLAYING)
                 return;
 
             if (m_texture != null)
@@ -62,7 +62,7 @@ namespace Game
         public override void Draw(SpriteBatch SB, Microsoft.Xna.Framework.Vector2 pos)
         {
             // only draw if playing
-            if (m_state != ANIMATION_STATES.PLAYING)
+            if (m_state != ANIM_STATE.ANIM_STATE_PLAYING)
                 return;
 
             if (m_texture != null)
@@ -78,7 +78,7 @@ namespace Game
                                   Microsoft.Xna.Framework.Rectangle source_rect, Microsoft.Xna.Framework.Graphics.Color color)
         {
             // only draw if playing
-            if (m_state != ANIMATION_STATES.PLAYING)
+            if (m_state != ANIM_STATE.ANIM_STATE_PLAYING)
                 return;
 
             if (m_texture != null)

@@ -6,8 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
 using SGSCore;
-using SGSCore.Input;
-using SGSCore.TouchScreen;
 
 namespace Game
 {

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Media;
 
 using Game.World;
-using SGSXML;
 using SGSCore;
 
 namespace Game
