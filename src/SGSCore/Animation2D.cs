@@ -31,12 +31,13 @@ namespace Game
         public bool m_reverse;
         public string m_path;
         public uint m_end_frame;
+        // Whoever shows the animation may point it at another picture.
+        public Texture2D m_texture;
 
         protected Game m_game;
         protected int m_current_frame;
         protected uint m_num_frames;
         protected uint m_type;
-        protected Texture2D m_texture;
         protected float m_fps = 30.0f;
         protected float m_time;
 

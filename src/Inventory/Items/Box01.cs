@@ -25,8 +25,8 @@ namespace Game.Inventory.Items
 
             // Combining this box with Crank03 yields Box02. Both sides use the ID constants, so a
             // renamed ID stays consistent.
-            m_combine_id = Inventory.Items.Crank03.ID;
-            m_combine_result_id = Inventory.Items.Box02.ID;
+            m_combine_id = Crank03.ID;
+            m_combine_result_id = Box02.ID;
             
         }
     }
