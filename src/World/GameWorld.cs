@@ -23,6 +23,16 @@ namespace Game.World
             {
                 case "Room1":
                     return new Areas.Room1();
+                case "Floor0":
+                    return new Areas.Floor0();
+                case "Floor1":
+                    return new Areas.Floor1();
+                case "Floor2":
+                    return new Areas.Floor2();
+                case "Floor3":
+                    return new Areas.Floor3();
+                case "Floor4":
+                    return new Areas.Floor4();
             }
             return null;
         }

@@ -178,29 +178,29 @@ namespace Game.World
             if (!m_game.m_input_enabled || m_game.m_hud.IsBlocking())
                 return;
 
-            // The D-pad and the arrows walk; the left stick moves the cursor.
+            // The D-pad and the arrows walk; the left stick moves the cursor. A control is taken
+            // only when there is something to fire, so views that read it themselves still can.
             GamePadState pad = GamePad.GetState(Game.PLAYER_INDEX);
             KeyboardState kb = Keyboard.GetState();
             if (m_enable_navigator)
             {
-                if (Game.Press(pad.DPad.Left == ButtonState.Pressed || kb.IsKeyDown(Keys.Left), ref m_game.m_left_pressed))
-                    Fire(m_left_trigger);
-                if (Game.Press(pad.DPad.Right == ButtonState.Pressed || kb.IsKeyDown(Keys.Right), ref m_game.m_right_pressed))
-                    Fire(m_right_trigger);
-                if (Game.Press(pad.DPad.Down == ButtonState.Pressed || kb.IsKeyDown(Keys.Down), ref m_game.m_down_pressed))
-                    Fire(m_down_trigger);
+                if (CanFire(m_left_trigger) && Game.Press(pad.DPad.Left == ButtonState.Pressed || kb.IsKeyDown(Keys.Left), ref m_game.m_left_pressed))
+                    m_game.ActivateTrigger(m_left_trigger);
+                if (CanFire(m_right_trigger) && Game.Press(pad.DPad.Right == ButtonState.Pressed || kb.IsKeyDown(Keys.Right), ref m_game.m_right_pressed))
+                    m_game.ActivateTrigger(m_right_trigger);
+                if (CanFire(m_down_trigger) && Game.Press(pad.DPad.Down == ButtonState.Pressed || kb.IsKeyDown(Keys.Down), ref m_game.m_down_pressed))
+                    m_game.ActivateTrigger(m_down_trigger);
             }
-            else if (Game.Press(pad.Buttons.B == ButtonState.Pressed || kb.IsKeyDown(Keys.B), ref m_game.m_b_pressed))
-                Fire(m_back_trigger);
+            else if (CanFire(m_back_trigger) && Game.Press(pad.Buttons.B == ButtonState.Pressed || kb.IsKeyDown(Keys.B), ref m_game.m_b_pressed))
+                m_game.ActivateTrigger(m_back_trigger);
 
-            if (Game.Press(pad.Buttons.A == ButtonState.Pressed || kb.IsKeyDown(Keys.A), ref m_game.m_a_pressed) && hover != null)
+            if (hover != null && Game.Press(pad.Buttons.A == ButtonState.Pressed || kb.IsKeyDown(Keys.A), ref m_game.m_a_pressed))
                 hover.Activate();
         }
 
-        void Fire(ViewTrigger trigger)
+        static bool CanFire(ViewTrigger trigger)
         {
-            if (trigger != null && trigger.m_enabled)
-                m_game.ActivateTrigger(trigger);
+            return trigger != null && trigger.m_enabled;
         }
 
         public virtual void Draw(SpriteBatch SB)

@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework.Media;
 
 using SGSCore;
 using Game;
-using Game.Utils;
 using Game.World.Views.Floor1;
 
 namespace Game.World.Areas

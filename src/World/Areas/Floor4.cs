@@ -18,7 +18,7 @@ namespace Game.World.Areas
             m_name = "Floor4";
         }
 
-        public override void Load(Core.Game game)
+        public override void Load(Game game)
         {
             // Runs first, so the content loader used below is ready.
             base.Load(game);

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using SGSCore;
-using SGSCore.Graphics;
 using Game.World.Areas;
 
 namespace Game.World.Views.Floor0

@@ -95,7 +95,7 @@ namespace Game.World.Views.Floor2
             m_down_trigger = new ViewTrigger(m_game, this, m_room.GetView("Hallway_2"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_OUT);            
 
             // Triggers
-            ViewTrigger vt = new ViewTrigger(m_game, this, m_room.GetView("PELSARA_Office_1"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_OUT);
+            ViewTrigger vt = new ViewTrigger(m_game, this, m_room.GetView("SGS_Office_1"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_OUT);
             CursorTrigger t = new CursorTrigger(m_game, new Rectangle(810, 240, 60, 240), vt, Trigger.TRIGGER_TYPE.ZOOM);
             m_triggers.Add(t);
 

@@ -2,11 +2,8 @@ using System;
 using Game.World;
 using Game.World.Areas;
 using Game.World.Views;
-using Game.World.Triggers;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Game.World.ViewItems;
-using Game.World.Animations;
 
 namespace Game.World.Views.Floor2
 {

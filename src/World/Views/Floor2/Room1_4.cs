@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
 using Game.World.Views;
 using SGSCore;
-using SGSXML;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Content;
 
@@ -11,7 +10,7 @@ namespace Game.World.Views.Floor2
 {
     class Room1_4 : View
     {
-        public Room1_4(Core.Game game, World.Areas.Area room)
+        public Room1_4(Game game, World.Area room)
             : base(game, room)
         {
             m_name = "Room1_4";                        

@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using SGSCore.Graphics;
 using SGSCore;
 
 namespace Game.World.Views.Floor2

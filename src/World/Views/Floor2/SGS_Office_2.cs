@@ -1,14 +1,13 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using SGSCore;
-using SGSXML;
 using Microsoft.Xna.Framework.Input;
 
 namespace Game.World.Views.Floor2
 {
     class SGS_Office_2 : View
     {
-        public SGS_Office_2(Core.Game game, World.Areas.Area room)
+        public SGS_Office_2(Game game, World.Area room)
             : base(game, room)
         {
             m_name = "SGS_Office_2";

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Input;
 
 using Game.World.Views.Floor2;
 using Game.World.Views.Floor1;
-using Game.UI.HUD;
 using SGSCore;
 namespace Game.World.Views.Floor3
 {

@@ -12,6 +12,8 @@ namespace Game.World.Views.Floor3
     /// </summary>
     class Entrance_1_1 : View
     {
+        SoundEffect m_lock_sound;
+
         public Entrance_1_1( Game game, World.Area room )
             : base( game, room )
         {

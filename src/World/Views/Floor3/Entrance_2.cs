@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
 
 using SGSCore;
-using SGSCore.Input;
 
 namespace Game.World.Views.Floor3
 {

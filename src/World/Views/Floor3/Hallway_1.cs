@@ -4,12 +4,9 @@ using System.Linq;
 using Game.World;
 using Game.World.Areas;
 using Game.World.Views;
-using Game.World.ViewItems;
-using Game.World.Triggers;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
-using Game.World.Animations;
 
 namespace Game.World.Views.Floor3
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using Microsoft.Xna.Framework;
-using SGSCore.Graphics;
 using SGSCore;
 
 namespace Game.World.Views.Floor3

@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using SGSCore.Graphics;
 using Microsoft.Xna.Framework.Audio;
 using SGSCore;
 

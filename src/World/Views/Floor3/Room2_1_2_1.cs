@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 
-using SGSCore.Graphics;
 
 namespace Game.World.Views.Floor3
 {

@@ -2,7 +2,7 @@ namespace Game.World.Views.Floor4
 {
     internal class Entrance_2_1 : World.Views.Elevator.Elevator_Buttons
     {
-        public Entrance_2_1(Core.Game game, World.Areas.Area room) : base(game, room)
+        public Entrance_2_1(Game game, World.Area room) : base(game, room)
         {
             m_name = "Entrance_2_1";
         }
