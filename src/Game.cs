@@ -495,11 +495,12 @@ namespace Game
                 m_inventory.Update(elapsed);
             else
             {
-                if (m_inventory_enabled && m_input_enabled && !m_hud.IsBlocking() && PressX())
-                    m_inventory.Open();
                 if (m_update_cursor)
                     m_cursor.Update(elapsed);
                 m_world.Update(elapsed);
+                // After the world, so a view that reads X itself comes first.
+                if (m_inventory_enabled && m_input_enabled && !m_hud.IsBlocking() && PressX())
+                    m_inventory.Open();
             }
             UpdateMusic(elapsed);
 

@@ -124,6 +124,8 @@ namespace Game.World
         void StartTransition(ViewTrigger trigger)
         {
             m_transition = trigger;
+            // A cutscene that hid the HUD may leave through a trigger; the next view shows it.
+            m_game.m_hud.FadeIn();
             if (trigger.m_sound != null)
                 m_game.PlaySound(trigger.m_sound);
             if (trigger.m_render_to_scene)
