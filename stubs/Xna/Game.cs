@@ -123,7 +123,6 @@ namespace Microsoft.Xna.Framework
             exitRequested = false;
             Host.Frame = 0;
             InputScript script = new InputScript(Console.In);
-            List<string> shown = null;
             TimeSpan total = TimeSpan.Zero;
             TimeSpan step = TimeSpan.FromTicks(Host.TicksPerFrame);
             try
@@ -141,12 +140,7 @@ namespace Microsoft.Xna.Framework
                     Update(time);
                     if (exitRequested) break;
                     Draw(time);
-                    List<string> items = device.FrameItems;
-                    if (shown == null || !SameItems(shown, items))
-                    {
-                        shown = new List<string>(items);
-                        Host.Print(shown.Count == 0 ? "" : string.Join(" | ", shown));
-                    }
+                    device.Present();
                 }
             }
             finally
@@ -156,13 +150,6 @@ namespace Microsoft.Xna.Framework
             UnloadContent();
         }
 
-        private static bool SameItems(List<string> a, List<string> b)
-        {
-            if (a.Count != b.Count) return false;
-            for (int i = 0; i < a.Count; i++)
-                if (a[i] != b[i]) return false;
-            return true;
-        }
 
         public void Dispose()
         {

@@ -3,6 +3,7 @@
 // rendered; SpriteBatch records what is drawn so that Game.Run can print the screen as text.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Collections.ObjectModel;
 using System.Globalization;
 
@@ -102,7 +103,16 @@ namespace Microsoft.Xna.Framework.Graphics
             else FrameItems.Clear();
         }
 
-        public void Present() { }
+        // What was last printed; a frame prints only when it differs.
+        private List<string> shown;
+
+        // Shows the back buffer as it stands: one screen line when it differs from the last one.
+        public void Present()
+        {
+            if (shown != null && shown.SequenceEqual(FrameItems)) return;
+            shown = new List<string>(FrameItems);
+            Host.Print(string.Join(" | ", shown));
+        }
 
         public void SetRenderTarget(int renderTargetIndex, RenderTarget2D renderTarget)
         {

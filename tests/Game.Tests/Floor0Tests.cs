@@ -154,9 +154,10 @@ namespace GameTests
             int credits = GameRunner.FrameOf(lines, "HUD/black | \"Programming & Design\" | \"Alex Sample\"", black);
             int thanks = GameRunner.FrameOf(lines, "\"Special Thanks\"", credits);
             int end = GameRunner.FrameOf(lines, "\"To be continued ...\"", thanks);
-            int menu = GameRunner.FrameOf(lines, "\"> NEW GAME\" | \"CONTINUE\" | \"OPTIONS\" | \"EXTRAS\" | \"EXIT\"", end);
+            int saving = GameRunner.FrameOf(lines, "\"Saving, do not turn off your console.\"", end);
+            int menu = GameRunner.FrameOf(lines, "\"> NEW GAME\" | \"CONTINUE\" | \"OPTIONS\" | \"EXTRAS\" | \"EXIT\"", saving);
             int resumed = GameRunner.FrameOf(lines, ROOM + "vinkel2_water", menu);
-            Ordered(ask, cancel, again, black, credits, thanks, end, menu, resumed);
+            Ordered(ask, cancel, again, black, credits, thanks, end, saving, menu, resumed);
             // Start during the credits saves and leaves; it does not open the in-game menu.
             Assert.Equal(-1, GameRunner.FrameOf(lines, "RESUME"));
             Assert.Contains("<m_extras_unlocked>true</m_extras_unlocked>", File.ReadAllText(Path.Combine(m_storage, "settings.xml")));
