@@ -87,7 +87,7 @@ namespace Game.World.Views.Floor3
         public override void Reset()
         {
             base.Reset();
-            m_game.m_inventory_enabled = true;
+            m_game.m_inventory_enabled = m_game.m_input_enabled = m_game.m_show_cursor = true;
             m_game.m_update_cursor = true;
 
             if (m_game.m_game_data.GetState("Floor3.MW_Office_1_2.PhoneRinging") == "1")
