@@ -156,7 +156,7 @@ namespace GameTests
             List<string> lines = Play("MW_Office_1_1_2", NONE, "A\nwait 800\nA\nwait 3\nA\nwait 110\nA\nLeft\nA\nUp\nA\nDown\nRight\nA\nDown\nRight\nA\nA\nwait 600\nB\nwait 60\n",
                 "Floor3.MW_Office_1_2.PhoneRinging", "1");
             InOrder(lines, "HUD/black | \"...\"", "\"... your ... family ... is ... dead ...\"", "MW_Office/wallace_phone_zoom | HUD/black | HUD/b_button | \"BACK\" | HUD/cursor",
-                "\"DIAL NUMBER\"", "Dial number: 541599", "*** play voice sequence ***", "MW_Office/wallace_phone_zoom | HUD/cursor", "MW_Office/wallace_table_zoom_pieces");
+                "\"DIAL NUMBER\"", "Dial number: 541599", "*** play voice sequence ***", "MW_Office/wallace_phone_zoom | HUD/b_button | \"BACK\" | HUD/cursor", "MW_Office/wallace_table_zoom_pieces");
         }
 
         [Fact]
