@@ -50,7 +50,8 @@ namespace Game.World.Views.Floor2
         {
             base.Reset();
 
-            // Each entry turns the cursor and inventory back on.
+            // Each entry turns the cursor, input and inventory back on.
+            m_game.m_input_enabled = true;
             m_game.m_update_cursor = true;
             m_game.m_show_cursor = true;
             m_game.m_inventory_enabled = true;
