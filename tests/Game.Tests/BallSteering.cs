@@ -9,8 +9,9 @@ namespace GameTests
     /// <summary>
     /// The input of a run that plays the ball-and-pad game of SGS_Office_1_1: the script's lines,
     /// except while the game is being played, when each command moves the pad from where the
-    /// ball and pad are on the screen (the view's own positions). It aims the ball at the blocks until no more than m_miss_at are
-    /// left, then keeps the pad away from it; after the first game it only aims.
+    /// ball and pad are on the screen (the view's own positions). It aims the ball at the blocks
+    /// until no more than m_miss_at are left, then keeps the pad away; after the first game it
+    /// only aims.
     /// </summary>
     class BallSteering : TextReader
     {
