@@ -39,25 +39,7 @@ namespace GameTests
                 input.m_left = "Pad.LeftThumbstickLeft";
                 input.m_right = "Pad.LeftThumbstickRight";
             }
-            TextReader stdin = Console.In;
-            TextWriter stdout = Console.Out;
-            StringWriter screen = new StringWriter();
-            Console.SetIn(input);
-            Console.SetOut(screen);
-            try
-            {
-                using (Game.Game game = new Game.Game())
-                {
-                    input.m_game = game;
-                    game.Run();
-                }
-            }
-            finally
-            {
-                Console.SetIn(stdin);
-                Console.SetOut(stdout);
-            }
-            return new List<string>(screen.ToString().Split('\n'));
+            return GameRunner.Play(input, game => input.m_game = game, null);
         }
 
         static object Field(object o, string name)

@@ -12,23 +12,9 @@ namespace GameTests
     {
         public static T PlayAndRead<T>(string script, Func<Game.Game, T> read)
         {
-            TextReader input = Console.In;
-            TextWriter output = Console.Out;
-            Console.SetIn(new StringReader(script));
-            Console.SetOut(new StringWriter());
-            try
-            {
-                using (Game.Game game = new Game.Game())
-                {
-                    game.Run();
-                    return read(game);
-                }
-            }
-            finally
-            {
-                Console.SetIn(input);
-                Console.SetOut(output);
-            }
+            T value = default(T);
+            GameRunner.Play(new StringReader(script), null, game => value = read(game));
+            return value;
         }
 
         // The wheel loop of the valve close-up.

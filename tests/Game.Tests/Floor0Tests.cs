@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Xml.Serialization;
 using Microsoft.Xna.Framework.Audio;
 using Xunit;
 
@@ -21,11 +20,6 @@ namespace GameTests
         // From Room2_1 with the cursor in the middle: the valve spot, then the valve itself.
         const string TURN_VALVE = "Pad.LeftThumbstickDown 4\nA\nwait 60\nA\n";
 
-        Game.GameData.GameData ReadSave()
-        {
-            using (FileStream stream = File.OpenRead(Path.Combine(m_storage, "savegame.xml")))
-                return (Game.GameData.GameData)new XmlSerializer(typeof(Game.GameData.GameData)).Deserialize(stream);
-        }
 
         static void Ordered(params int[] frames)
         {
@@ -53,7 +47,7 @@ namespace GameTests
 
             // The arrival cleared the flag it plays the ring and doors for; the panel saves as
             // Entrance_2.
-            Game.GameData.GameData save = ReadSave();
+            Game.GameData.GameData save = GameRunner.ReadSave(m_storage);
             Assert.Equal("0", save.GetState("PlayElevatorSound"));
             Assert.Equal("Floor0", save.m_area);
             Assert.Equal("Entrance_2", save.m_view);

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Xml.Serialization;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 using static GameTests.Floor3Script;
@@ -27,8 +25,7 @@ namespace GameTests
 
         string Saved(string flag)
         {
-            using (FileStream file = File.OpenRead(Path.Combine(m_storage, "savegame.xml")))
-                return ((Game.GameData.GameData)new XmlSerializer(typeof(Game.GameData.GameData)).Deserialize(file)).GetState(flag);
+            return GameRunner.ReadSave(m_storage).GetState(flag);
         }
 
         [Fact]

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Xml.Serialization;
 using Xunit;
 
 namespace GameTests
@@ -24,7 +22,7 @@ namespace GameTests
             Assert.True(InOrder(lines, "] World/Floor4/Entrance/vinkel1", "] World/Elevator/Animations/HandsArrow/",
                 "] World/Elevator/elevator_hands_arrow_640x360", "] World/Elevator/elevator_buttons_zoom_hands",
                 "\"This is floor 4.\"", "] World/Elevator/elevator_hands_arrow_640x360"));
-            Game.GameData.GameData save = ReadSave();
+            Game.GameData.GameData save = GameRunner.ReadSave(m_storage);
             Assert.Equal("0", save.GetState("PlayElevatorSound"));
             Assert.Equal("0", save.GetState("Elevator.PlayHandsSound"));
             Assert.Equal("Floor4", save.m_area);
@@ -59,7 +57,7 @@ namespace GameTests
             int taken = GameRunner.FrameOf(lines, "] World/Floor4/Roof/cipher_zoom_nocard", ask);
             Assert.True(ask > 0 && cancelled > ask && again > cancelled && taken > again);
             Assert.True(GameRunner.FrameOf(lines, "] World/Floor4/Roof/vinkel1_nocard", taken) > taken);
-            Game.GameData.GameData save = ReadSave();
+            Game.GameData.GameData save = GameRunner.ReadSave(m_storage);
             Assert.Equal(new List<string> { "AccessCard01" }, save.m_items);
             Assert.Equal("1", save.GetState("Elevator.ShowHands"));
             Assert.Equal("1", save.GetState("Elevator.PlayHandsSound"));
@@ -89,7 +87,7 @@ namespace GameTests
             Assert.True(InOrder(lines, "] World/Floor4/Roof/door", "] World/Elevator/elevator_hands_640x360",
                 "] World/Floor4/Entrance/vinkel1", "] World/Elevator/Animations/Hands/0"));
             Assert.Equal(-1, GameRunner.FrameOf(lines, "HandsArrow"));
-            Game.GameData.GameData save = ReadSave();
+            Game.GameData.GameData save = GameRunner.ReadSave(m_storage);
             Assert.Contains("Crank01", save.m_items);
             Assert.Equal("2", save.GetState("Floor4.Roof.Crank01"));
             Assert.Equal("1", save.GetState("Elevator.ShowHands"));
@@ -123,10 +121,5 @@ namespace GameTests
             return true;
         }
 
-        Game.GameData.GameData ReadSave()
-        {
-            using (FileStream stream = File.OpenRead(Path.Combine(m_storage, "savegame.xml")))
-                return (Game.GameData.GameData)new XmlSerializer(typeof(Game.GameData.GameData)).Deserialize(stream);
-        }
     }
 }

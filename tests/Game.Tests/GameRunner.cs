@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Xml.Serialization;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -46,16 +47,29 @@ namespace GameTests
 
         public static List<string> Play(string script)
         {
+            return Play(new StringReader(script), null, null);
+        }
+
+        /// <summary>
+        /// As Play, with the given input; "started" sees the game before it runs and "ran" after,
+        /// before it is disposed.
+        /// </summary>
+        public static List<string> Play(TextReader script, Action<Game.Game> started, Action<Game.Game> ran)
+        {
             TextReader input = Console.In;
             TextWriter output = Console.Out;
             StringWriter screen = new StringWriter();
-            Console.SetIn(new StringReader(script));
+            Console.SetIn(script);
             Console.SetOut(screen);
             try
             {
                 using (Game.Game game = new Game.Game())
                 {
+                    if (started != null)
+                        started(game);
                     game.Run();
+                    if (ran != null)
+                        ran(game);
                     game.Dispose();
                 }
             }
@@ -65,6 +79,13 @@ namespace GameTests
                 Console.SetOut(output);
             }
             return new List<string>(screen.ToString().Split('\n'));
+        }
+
+        // The saved game the game wrote into the storage folder.
+        public static Game.GameData.GameData ReadSave(string storage)
+        {
+            using (FileStream stream = File.OpenRead(Path.Combine(storage, "savegame.xml")))
+                return (Game.GameData.GameData)new XmlSerializer(typeof(Game.GameData.GameData)).Deserialize(stream);
         }
 
         // The frame number of the first line at or after the frame that holds the text, or -1.
