@@ -266,7 +266,6 @@ namespace Game
             if (m_tutorial_state == TUTORIAL_STATE.WAIT_FOR_PICKUP && m_inventory.FindItem("Note01"))
             {
                 m_tutorial_state = TUTORIAL_STATE.NONE;
-                m_game_data.SetState("TutorialState", ((int)m_tutorial_state).ToString());
                 m_hud.ShowText("The note is in your inventory. Press X to open it.");
                 HandleEvent("onTutorialFinished");
             }
