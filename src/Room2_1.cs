@@ -35,7 +35,7 @@ namespace Game
                 ViewTrigger vt  = new ViewTrigger(m_game, this, m_room.GetView("Room2_1_1"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_OUT);
                 // Index 0 takes its area from a collision picture rather than a rectangle. It is
                 // enabled only while a doll scene is shown.
-                CursorTrigger ct = new CursorTrigger(m_game, m_room.m_CL, m_room.m_content_path + "Room2/collision_room2_vinkel2_doll", vt, Trigger.TRIGGER_TYPE.ZOOM);
+                CursorTrigger ct = new CursorTrigger(m_game, m_room.m_CL, m_room.m_content_path + "Room2/collision_room2_vinkel1_doll", vt, Trigger.TRIGGER_TYPE.ZOOM);
                 ct.m_enabled = false;
                 m_triggers.Add(ct);
 

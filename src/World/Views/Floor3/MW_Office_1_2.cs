@@ -587,10 +587,10 @@ namespace Game.World.Views.Floor3
                     RenderDot(SB);
                     base.Draw(SB);
 
-                    // The trail, the pen and the DRAW hint are drawn additively over the scene,
+                    // The trail, the pen and the DRAW hint are alpha blended over the scene,
                     // after base.Draw. RenderDot runs first so the newest dot is uploaded before
                     // it is drawn.
-                    SB.Begin(SpriteBlendMode.Additive);
+                    SB.Begin(SpriteBlendMode.AlphaBlend);
                     SB.Draw(m_draw_texture, Game.VIEW_RECT, Color.White);
                     // The pen is offset upward by its own height, so its lower-left corner sits on
                     // the cursor.
@@ -621,7 +621,7 @@ namespace Game.World.Views.Floor3
             // stays FAILED.
             if (m_collision_state == COLLISION_STATE.FAILED)
             {
-                SB.Begin(SpriteBlendMode.Additive);
+                SB.Begin(SpriteBlendMode.AlphaBlend);
                 //Draw stain from random dots
                 SB.Draw(m_draw_texture, Game.VIEW_RECT, Color.White);
 
