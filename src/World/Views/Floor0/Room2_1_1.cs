@@ -51,6 +51,11 @@ namespace Game.World.Views.Floor0
         public override void Clear()
         {
             m_wheel_sound = null; 
+            if (m_wheel_inst != null)
+            {
+                m_wheel_inst.Dispose();
+                m_wheel_inst = null;
+            }
 
             m_water_sound = null; 
             m_valve_anim = null; 

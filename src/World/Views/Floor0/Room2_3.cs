@@ -219,10 +219,10 @@ namespace Game.World.Views.Floor0
                     {
                         float fAlpha = (float)elapsed.TotalSeconds * 255.0f * 0.5f;
                         m_text_alpha -= fAlpha;
-                        // Alpha is not clamped at 0 here. FADE_IN adds to whatever slightly
-                        // negative value is left over.
+                        // Alpha is clamped at 0, so the byte cast in Draw never wraps.
                         if (m_text_alpha <= 0.0f)
                         {
+                            m_text_alpha = 0.0f;
                             m_text_state = TEXT_STATE.FADE_IN;
                             m_text_index++;
                         }
@@ -279,8 +279,8 @@ namespace Game.World.Views.Floor0
                 // The single final line is centred both horizontally and vertically. In the else
                 // branch the two lines sit just above and just below the vertical centre.
                 Vector2 txt_pos = new Vector2((Game.VIEW_RECT.Width - txt_size.X) / 2, (Game.VIEW_RECT.Height - txt_size.Y) / 2);
-                // The byte cast assumes alpha stays within 0–255. FADE_IN clamps at 255, but
-                // FADE_OUT can leave a small negative value.
+                // The byte cast assumes alpha stays within 0–255; FADE_IN clamps at 255 and
+                // FADE_OUT at 0.
                 m_game.m_hud.DrawText2(SB, txt, txt_pos, new Color(255, 255, 255, (byte)(Math.Round(m_text_alpha))));
             }
             else
