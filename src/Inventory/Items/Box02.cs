@@ -106,6 +106,8 @@ namespace Game.Inventory.Items
 
             if (m_melody_instance != null)
                 m_melody_instance.Stop();
+            if (m_vev_inst != null)
+                m_vev_inst.Stop();
 
             // Music was faded out only when the sequence started, so it is faded back in only for
             // non-IDLE states.

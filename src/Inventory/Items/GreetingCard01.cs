@@ -89,7 +89,7 @@ namespace Game.Inventory.Items
                 }
 
                 // Matrix.Lerp blends entries rather than angles, so mid-turn axes are shorter than
-                // unit length.
+                // unit length; they are normalized back into the matrix.
                 m_model.m_rot_matrix = Matrix.Lerp(m_close_rot, m_open_rot, m_rot_delta);
                 Vector3 B = m_model.m_rot_matrix.Backward; B.Normalize();
                 Vector3 F = m_model.m_rot_matrix.Forward; F.Normalize();
@@ -97,6 +97,7 @@ namespace Game.Inventory.Items
                 Vector3 R = m_model.m_rot_matrix.Right; R.Normalize();
                 Vector3 U = m_model.m_rot_matrix.Up; U.Normalize();
                 Vector3 D = m_model.m_rot_matrix.Down; D.Normalize();
+                m_model.m_rot_matrix.Backward = B; m_model.m_rot_matrix.Right = R; m_model.m_rot_matrix.Up = U;
                 m_model.UpdateTransform();
             }
         }
