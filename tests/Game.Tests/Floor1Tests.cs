@@ -61,7 +61,7 @@ namespace GameTests
         [Fact]
         public void TheSwitchPowersTheElevatorButton()
         {
-            List<string> lines = Play("Reception_2", NOTE, "Pad.LeftThumbstickRight 11\nPad.LeftThumbstickUp 6\nA\nwait 400\nLeft\nwait 60\nA\nwait 120\n");
+            List<string> lines = Play("Reception_2", NOTE, "Pad.LeftThumbstickRight 11\nPad.LeftThumbstickUp 6\nA\nwait 520\nLeft\nwait 60\nA\nwait 120\n");
             int cutscene = GameRunner.FrameOf(lines, "World/Floor1/Hallway/elevator_button_active_zoom");
             Assert.True(GameRunner.FrameOf(lines, "World/Floor1/Reception/backroom_elskap2") < cutscene);
             Assert.True(GameRunner.FrameOf(lines, "World/Floor1/Hallway/reception_bg | World/Floor1/Hallway/reception_bg_lysande_lampa_577_160", cutscene) > cutscene);

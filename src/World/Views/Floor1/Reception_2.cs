@@ -154,11 +154,11 @@ namespace Game.World.Views.Floor1
                         m_black_anim.Update( elapsed );
                         if ( m_black_anim.m_state == Animation2D.ANIM_STATE.ANIM_STATE_STOPPED ) {
                             m_anim_state = ANIM_STATE.ACTIVATE_BUTTON;
+                            m_timer = 2;
                         }
                         break;
 
-                    // m_timer starts at the field default of 0, so this wait ends on its first
-                    // frame unless it was set beforehand.
+                    // The unlit panel is held for the 2 seconds set when its fade-in ended.
                     case ANIM_STATE.ACTIVATE_BUTTON:
                         m_timer -= (float)elapsed.TotalSeconds;
                         if ( m_timer <= 0 ) {
