@@ -452,10 +452,9 @@ namespace Game.World.Views.Floor2
 
                         m_ball_dir = Vector2.Reflect(m_ball_dir, N);
 
-                        // Caps the horizontal share so the ball can't go nearly flat after a hit
-                        // near the pad edge. The left test is at -0.7 and the right at 0.6, so a
-                        // left value between -0.7 and -0.6 stays as it is.
-                        if (m_ball_dir.X < -0.7f)
+                        // Caps the horizontal share at 0.6 on either side so the ball can't go
+                        // nearly flat after a hit near the pad edge.
+                        if (m_ball_dir.X < -0.6f)
                         {
                             m_ball_dir.X = -0.6f;
                         }
