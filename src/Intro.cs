@@ -99,7 +99,7 @@ namespace Game
 
 			// 1
 			{
-				TextureAnimation anim = new TextureAnimation(game, CL, "Intro/Animations/1/", (uint)5, false);
+				TextureAnimation anim = new TextureAnimation(game, CL, "Intro/Animations/1/", 5, false);
 				anim.SetFPS(10);
 				anim.m_frame_smoothing = true;
 				anim.UseCombinedFrames(4, 4, 70);
@@ -107,7 +107,7 @@ namespace Game
 				m_anims.Add(anim);
 
 				// 2
-				anim = new TextureAnimation(game, CL, "Intro/Animations/2/", (uint)5, false);
+				anim = new TextureAnimation(game, CL, "Intro/Animations/2/", 5, false);
 				anim.SetFPS(10);
 				anim.m_frame_smoothing = true;
 				anim.UseCombinedFrames(4, 4, 70);
@@ -115,7 +115,7 @@ namespace Game
 				m_anims.Add(anim);
 
 				// 3
-				anim = new TextureAnimation(game, CL, "Intro/Animations/3/", (uint)5, false);
+				anim = new TextureAnimation(game, CL, "Intro/Animations/3/", 5, false);
 				anim.SetFPS(10);
 				anim.m_frame_smoothing = true;
 				anim.UseCombinedFrames(4, 4, 70);
@@ -123,7 +123,7 @@ namespace Game
 				m_anims.Add(anim);
 
 				// 5
-				anim = new TextureAnimation(game, CL, "Intro/Animations/5/", (uint)5, false);
+				anim = new TextureAnimation(game, CL, "Intro/Animations/5/", 5, false);
 				anim.SetFPS(10);
 				anim.m_frame_smoothing = true;
 				anim.UseCombinedFrames(4, 4, 70);
@@ -131,7 +131,7 @@ namespace Game
 				m_anims.Add(anim);
 
 				// 4
-				anim = new TextureAnimation(game, CL, "Intro/Animations/4/", (uint)5, false);
+				anim = new TextureAnimation(game, CL, "Intro/Animations/4/", 5, false);
 				anim.SetFPS(10);
 				anim.m_frame_smoothing = true;
 				anim.UseCombinedFrames(4, 4, 70);
@@ -139,7 +139,7 @@ namespace Game
 				m_anims.Add(anim);
 
 				// 7
-				anim = new TextureAnimation(game, CL, "Intro/Animations/7/", (uint)5, false);
+				anim = new TextureAnimation(game, CL, "Intro/Animations/7/", 5, false);
 				anim.SetFPS(10);
 				anim.m_frame_smoothing = true;
 				anim.UseCombinedFrames(4, 4, 70);
@@ -147,7 +147,7 @@ namespace Game
 				m_anims.Add(anim);
 
 				// 6
-				anim = new TextureAnimation(game, CL, "Intro/Animations/6/", (uint)5, false);
+				anim = new TextureAnimation(game, CL, "Intro/Animations/6/", 5, false);
 				anim.SetFPS(10);
 				anim.m_frame_smoothing = true;
 				anim.UseCombinedFrames(4, 4, 70);
