@@ -136,22 +136,22 @@ namespace Game
                 return;
 
             Vector2 pos = Vector2.Zero;
-            Vector2 m_size = Vector2.Zero;
+            Vector2 size = Vector2.Zero;
             string text = "";
             // Lines are separated by "\n\r", and the block is centred in VIEW_RECT.
             text = "EXTRAS CREDENTIALS:\n\r\n\rdecay.example/extras\n\rName: " + m_tag + "\n\rCode: " + m_code;
 
-            m_size = m_font.MeasureString(text);
-            pos.X = (Game.VIEW_RECT.Width - m_size.X) / 2.0f;
-            pos.Y = (Game.VIEW_RECT.Height - m_size.Y) / 2.0f;
+            size = m_font.MeasureString(text);
+            pos.X = (Game.VIEW_RECT.Width - size.X) / 2.0f;
+            pos.Y = (Game.VIEW_RECT.Height - size.Y) / 2.0f;
 
             SB.Begin(SpriteBlendMode.AlphaBlend);
 
             SB.DrawString(m_font, text, pos, Color.White);
 
-            m_size = m_font2.MeasureString("BACK");
-            pos.X = Game.TS_AREA.Right - m_size.X;
-            pos.Y = Game.TS_AREA.Bottom - m_size.Y;
+            size = m_font2.MeasureString("BACK");
+            pos.X = Game.TS_AREA.Right - size.X;
+            pos.Y = Game.TS_AREA.Bottom - size.Y;
 
             SB.DrawString(m_font2, "BACK", pos, Color.White);
 
