@@ -31,71 +31,71 @@ namespace Game.World.Areas
             base.Load(game);
 
             // HANDLE ANIMATION TEXTURES
-            TextureAnimation t_hands = new TextureAnimation(game, m_CL, m_content_path + "Entrance/Animations/View1to2/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT_HOLD, false);
+            TextureAnimation animation = new TextureAnimation(game, m_CL, m_content_path + "Entrance/Animations/View1to2/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT_HOLD, false);
             // Combined frames are taken from a 4x4 sheet; the last argument is the frame count
             // used, so 50 frames span more than one sheet of 16.
-            t_hands.UseCombinedFrames(4, 4, 50);
-            m_CL.AddContent(t_hands);
+            animation.UseCombinedFrames(4, 4, 50);
+            m_CL.AddContent(animation);
 
             // The shared elevator hands animation is registered first so that the combined
             // animation below can look it up by path.
-            t_hands = new TextureAnimation(m_game, m_CL, "World/Elevator/Animations/Hands/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT, false);
-            t_hands.UseCombinedFrames(4, 4, 19);
-            m_CL.AddContent(t_hands);
+            animation = new TextureAnimation(m_game, m_CL, "World/Elevator/Animations/Hands/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT, false);
+            animation.UseCombinedFrames(4, 4, 19);
+            m_CL.AddContent(animation);
 
-            t_hands = new TextureAnimation(game, m_CL, m_content_path + "Elevator/Animations/Hands/", (uint)Animation2D.ANIM_TYPE.NONE, false);
+            animation = new TextureAnimation(game, m_CL, m_content_path + "Elevator/Animations/Hands/", (uint)Animation2D.ANIM_TYPE.NONE, false);
             // The NONE instance above is replaced before use; the one that is kept starts from the
             // first 15 entrance frames.
-            t_hands = new TextureAnimation(game, m_CL, m_content_path + "Entrance/Animations/View1to2/", (uint)Animation2D.ANIM_TYPE.REPEAT, false);
-            t_hands.UseCombinedFrames(4, 4, 15);
+            animation = new TextureAnimation(game, m_CL, m_content_path + "Entrance/Animations/View1to2/", (uint)Animation2D.ANIM_TYPE.REPEAT, false);
+            animation.UseCombinedFrames(4, 4, 15);
             // Appends entrance frames 15 to 30 and then elevator frames 0 to 18, so the result
             // plays entrance walk then the elevator hands. Both sources must already be in m_CL or
             // the cast receives nothing usable.
-            t_hands.AddAnimation((TextureAnimation)m_CL.GetContent(m_content_path + "Entrance/Animations/View1to2/"), 15, 30);
-            t_hands.AddAnimation((TextureAnimation)m_CL.GetContent("World/Elevator/Animations/Hands/"), 0, 18);
+            animation.AddAnimation((TextureAnimation)m_CL.GetContent(m_content_path + "Entrance/Animations/View1to2/"), 15, 30);
+            animation.AddAnimation((TextureAnimation)m_CL.GetContent("World/Elevator/Animations/Hands/"), 0, 18);
             // The path is renamed after building so this combined animation is stored under the
             // elevator path, not under the entrance path it was created from.
-            t_hands.m_path = m_content_path + "Elevator/Animations/Hands/";
-            m_CL.AddContent(t_hands);
+            animation.m_path = m_content_path + "Elevator/Animations/Hands/";
+            m_CL.AddContent(animation);
 
-            t_hands = new TextureAnimation(m_game, m_CL, "World/Elevator/Animations/HandsArrow/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT, false);
-            t_hands.UseCombinedFrames(4, 4, 19);
-            m_CL.AddContent(t_hands);
+            animation = new TextureAnimation(m_game, m_CL, "World/Elevator/Animations/HandsArrow/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT, false);
+            animation.UseCombinedFrames(4, 4, 19);
+            m_CL.AddContent(animation);
 
-            t_hands = new TextureAnimation(game, m_CL, m_content_path + "Elevator/Animations/HandsArrow/", (uint)Animation2D.ANIM_TYPE.NONE, false);
+            animation = new TextureAnimation(game, m_CL, m_content_path + "Elevator/Animations/HandsArrow/", (uint)Animation2D.ANIM_TYPE.NONE, false);
             // Same pattern as the Hands animation, but ending in the HandsArrow frames.
-            t_hands = new TextureAnimation(game, m_CL, m_content_path + "Entrance/Animations/View1to2/", (uint)Animation2D.ANIM_TYPE.REPEAT, false);
-            t_hands.UseCombinedFrames(4, 4, 15);
-            t_hands.AddAnimation((TextureAnimation)m_CL.GetContent(m_content_path + "Entrance/Animations/View1to2/"), 15, 30);
-            t_hands.AddAnimation((TextureAnimation)m_CL.GetContent("World/Elevator/Animations/HandsArrow/"), 0, 18);
-            t_hands.m_path = m_content_path + "Elevator/Animations/HandsArrow/";
-            m_CL.AddContent(t_hands);
+            animation = new TextureAnimation(game, m_CL, m_content_path + "Entrance/Animations/View1to2/", (uint)Animation2D.ANIM_TYPE.REPEAT, false);
+            animation.UseCombinedFrames(4, 4, 15);
+            animation.AddAnimation((TextureAnimation)m_CL.GetContent(m_content_path + "Entrance/Animations/View1to2/"), 15, 30);
+            animation.AddAnimation((TextureAnimation)m_CL.GetContent("World/Elevator/Animations/HandsArrow/"), 0, 18);
+            animation.m_path = m_content_path + "Elevator/Animations/HandsArrow/";
+            m_CL.AddContent(animation);
 
-            t_hands = new TextureAnimation(game, m_CL, m_content_path + "SGS_Office/Animations/Doll/", (uint)Animation2D.ANIM_TYPE.REPEAT, false);
-            t_hands.UseCombinedFrames(4, 4, 7);
-            m_CL.AddContent(t_hands);
+            animation = new TextureAnimation(game, m_CL, m_content_path + "SGS_Office/Animations/Doll/", (uint)Animation2D.ANIM_TYPE.REPEAT, false);
+            animation.UseCombinedFrames(4, 4, 7);
+            m_CL.AddContent(animation);
 
-            t_hands = new TextureAnimation(game, m_CL, m_content_path + "Room1/Animations/View1to2/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT, false);
-            t_hands.UseCombinedFrames(4, 4, 25);
-            m_CL.AddContent(t_hands);
+            animation = new TextureAnimation(game, m_CL, m_content_path + "Room1/Animations/View1to2/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT, false);
+            animation.UseCombinedFrames(4, 4, 25);
+            m_CL.AddContent(animation);
 
-            t_hands = new TextureAnimation(game, m_CL, m_content_path + "Room1/Animations/View1to3/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT, false);
-            t_hands.UseCombinedFrames(4, 4, 26);
-            m_CL.AddContent(t_hands);
+            animation = new TextureAnimation(game, m_CL, m_content_path + "Room1/Animations/View1to3/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT, false);
+            animation.UseCombinedFrames(4, 4, 26);
+            m_CL.AddContent(animation);
 
-            t_hands = new TextureAnimation(game, m_CL, m_content_path + "Room1/Animations/View2to4/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT, false);
-            t_hands.UseCombinedFrames(4, 4, 26);
-            m_CL.AddContent(t_hands);
+            animation = new TextureAnimation(game, m_CL, m_content_path + "Room1/Animations/View2to4/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT, false);
+            animation.UseCombinedFrames(4, 4, 26);
+            m_CL.AddContent(animation);
 
-            t_hands = new TextureAnimation(game, m_CL, m_content_path + "Room1/Animations/View3to4/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT, false);
-            t_hands.UseCombinedFrames(4, 4, 26);
-            m_CL.AddContent(t_hands);
+            animation = new TextureAnimation(game, m_CL, m_content_path + "Room1/Animations/View3to4/", (uint)Animation2D.ANIM_TYPE.NO_REPEAT, false);
+            animation.UseCombinedFrames(4, 4, 26);
+            m_CL.AddContent(animation);
 
             // PING_PONG makes the 40 ghost frames run forward then backward instead of jumping
             // back to the first frame.
-            t_hands = new TextureAnimation(game, m_CL, m_content_path + "Hallway/Animations/Ghost/", (uint)Animation2D.ANIM_TYPE.PING_PONG, false);
-            t_hands.UseCombinedFrames(4, 4, 40);
-            m_CL.AddContent(t_hands);
+            animation = new TextureAnimation(game, m_CL, m_content_path + "Hallway/Animations/Ghost/", (uint)Animation2D.ANIM_TYPE.PING_PONG, false);
+            animation.UseCombinedFrames(4, 4, 40);
+            m_CL.AddContent(animation);
 
             // ADD VIEWS
             new Entrance_1(m_game, this);
