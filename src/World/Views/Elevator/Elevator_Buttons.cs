@@ -57,8 +57,8 @@ namespace Game.World.Views.Elevator
       m_enable_navigator = false;
       m_hud_state = HUD.HUD_STATE.BACK;
             
-      m_button_sound = (SoundEffect)m_room.m_CL.LoadSound("Sound/phone_button");
-      m_doors_sound = (SoundEffect)m_room.m_CL.LoadSound("World/Floor1/Hallway/Sound/elevator_doors");
+      m_button_sound = m_room.m_CL.LoadSound("Sound/phone_button");
+      m_doors_sound = m_room.m_CL.LoadSound("World/Floor1/Hallway/Sound/elevator_doors");
     }
 
     public override void Clear()

@@ -21,7 +21,7 @@ namespace Game.World.Views.Room1
             m_scenes.Add(m_room.m_CL.LoadTexture(m_room.m_content_path + "view2_no_note"));
             // The fade is built on the current scene, which here is always 0, since Setup has not
             // run yet.
-            m_fade_animation = new AlphaAnimation(game, (uint)25, false, m_scenes[m_current_scene]);
+            m_fade_animation = new AlphaAnimation(game, 25, false, m_scenes[m_current_scene]);
 
             m_left_animation = (TextureAnimation)m_room.m_CL.GetContent(m_room.m_content_path + "Animations/View1to2/");
 		}
