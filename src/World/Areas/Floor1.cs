@@ -109,7 +109,6 @@ namespace Game.World.Areas
                 m_game.m_input_enabled = false;
                 m_game.m_inventory_enabled = false;
                 m_game.m_hud.FadeOut();
-                // This loop is not stopped in the shown code.
                 m_game.PlaySound( m_show_fs_sound, 0.7f, -1.0f );
             }
         }
