@@ -26,8 +26,8 @@ namespace Game.Inventory.Items
 
         private SoundEffect m_open_sound;
 
-        private SoundEffect m_vev_sound;
-        private SoundEffectInstance m_vev_inst;
+        private SoundEffect m_crank_sound;
+        private SoundEffectInstance m_crank_inst;
 
         public Box02(Game game, ContentManager CM) : base(game)
         {
@@ -45,11 +45,11 @@ namespace Game.Inventory.Items
 
             m_open_sound = m_game.m_CL.LoadSound("Sound/open_box");
 
-            m_vev_sound = m_game.m_CL.LoadSound("World/Floor3/OW_Office/Sound/lock_open");
-            m_vev_inst = m_vev_sound.CreateInstance();
-            m_vev_inst.IsLooped = true;
-            m_vev_inst.Pitch = 1.0f;
-            m_vev_inst.Volume = m_game.m_game_settings.m_sound_volume * 0.1f * 0.7f;
+            m_crank_sound = m_game.m_CL.LoadSound("World/Floor3/OW_Office/Sound/lock_open");
+            m_crank_inst = m_crank_sound.CreateInstance();
+            m_crank_inst.IsLooped = true;
+            m_crank_inst.Pitch = 1.0f;
+            m_crank_inst.Volume = m_game.m_game_settings.m_sound_volume * 0.1f * 0.7f;
 
             m_name = "Wooden Box";
             m_desc = "";
@@ -64,10 +64,10 @@ namespace Game.Inventory.Items
                 m_melody_instance.Dispose();
                 m_melody_instance = null;
             }
-            if (m_vev_inst != null)
+            if (m_crank_inst != null)
             {
-                m_vev_inst.Dispose();
-                m_vev_inst = null;
+                m_crank_inst.Dispose();
+                m_crank_inst = null;
             }
             m_open_sound = null;
 
@@ -96,7 +96,7 @@ namespace Game.Inventory.Items
                 m_model.PlayAnimation("speldosa_animation1");
                 m_game.FadeOutMusic();
                 m_examine_use_text = "";
-                m_vev_inst.Play();
+                m_crank_inst.Play();
             }
         }
 
@@ -106,8 +106,8 @@ namespace Game.Inventory.Items
 
             if (m_melody_instance != null)
                 m_melody_instance.Stop();
-            if (m_vev_inst != null)
-                m_vev_inst.Stop();
+            if (m_crank_inst != null)
+                m_crank_inst.Stop();
 
             // Music was faded out only when the sequence started, so it is faded back in only for
             // non-IDLE states.
@@ -122,10 +122,10 @@ namespace Game.Inventory.Items
                 if (m_melody_instance.State == SoundState.Playing)
                     m_melody_instance.Pause();
             }
-            if (m_vev_inst != null)
+            if (m_crank_inst != null)
             {
-                if (m_vev_inst.State == SoundState.Playing)
-                    m_vev_inst.Pause();
+                if (m_crank_inst.State == SoundState.Playing)
+                    m_crank_inst.Pause();
             }
         }
 
@@ -139,11 +139,11 @@ namespace Game.Inventory.Items
                 if (m_melody_instance.State == SoundState.Paused)
                     m_melody_instance.Resume();
             }
-            if (m_vev_inst != null)
+            if (m_crank_inst != null)
             {
-                m_vev_inst.Volume = m_game.m_game_settings.m_sound_volume * 0.1f * 0.7f;
-                if (m_vev_inst.State == SoundState.Paused)
-                    m_vev_inst.Resume();
+                m_crank_inst.Volume = m_game.m_game_settings.m_sound_volume * 0.1f * 0.7f;
+                if (m_crank_inst.State == SoundState.Paused)
+                    m_crank_inst.Resume();
             }
         }
 
@@ -161,7 +161,7 @@ namespace Game.Inventory.Items
                         m_anim_state = ANIM_STATE.OPEN;
                         m_model.PlayAnimation("speldosa_animation2");
                         // The looping crank sound ends when the lid starts opening.
-                        m_vev_inst.Stop();
+                        m_crank_inst.Stop();
                         m_game.PlaySound(m_open_sound, 1.0f, 0.5f);
                         break;
                     case ANIM_STATE.OPEN:
