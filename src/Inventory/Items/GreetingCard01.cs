@@ -58,9 +58,8 @@ namespace Game.Inventory.Items
                 m_close_rot = m_start_rot;
                 m_model.m_rot_matrix = m_start_rot;
 
-                // Angle is -1.5π/5 = -0.3π, about -54 degrees, not 180 despite the name.
-                Matrix Ry_180 = Matrix.CreateRotationY((float)(-1.5f * Math.PI / 5.0f));
-                m_open_rot = m_start_rot * Ry_180;
+                // Angle is -1.5π/5 = -0.3π, about -54 degrees.
+                m_open_rot = m_start_rot * Matrix.CreateRotationY((float)(-1.5f * Math.PI / 5.0f));
                 m_rot_delta = 0.0f;
                 m_rotate_open = true;
 
