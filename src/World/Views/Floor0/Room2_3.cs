@@ -126,8 +126,7 @@ namespace Game.World.Views.Floor0
 
             if (m_fade_in_music)
             {
-                float fVol = (float)elapsed.TotalSeconds * 1.0f;
-                m_music_vol += fVol;
+                m_music_vol += (float)elapsed.TotalSeconds * 1.0f;
                 // The volume ramps up by 1.0 per second until it reaches the settings target. For
                 // example, a sound volume of 10 gives 10 * 0.1 * 0.7 = 0.7, which takes about 0.7
                 // s.
@@ -142,8 +141,7 @@ namespace Game.World.Views.Floor0
             //stop music after 1 sek
             if (m_fade_out_music)
             {
-                float fVol = (float)elapsed.TotalSeconds * 1.0f;
-                m_music_vol -= fVol;
+                m_music_vol -= (float)elapsed.TotalSeconds * 1.0f;
                 if (m_music_vol <= 0.0f)
                 {
                     m_music_vol = 0.0f;
@@ -189,8 +187,7 @@ namespace Game.World.Views.Floor0
                 case TEXT_STATE.FADE_IN:
                     {
                         // Alpha moves at 127.5 per second, so a full fade from 0 to 255 takes 2 s.
-                        float fAlpha = (float)elapsed.TotalSeconds * 255.0f * 0.5f;
-                        m_text_alpha += fAlpha;
+                        m_text_alpha += (float)elapsed.TotalSeconds * 255.0f * 0.5f;
                         if (m_text_alpha >= 255.0f)
                         {
                             m_text_alpha = 255.0f;
@@ -217,8 +214,7 @@ namespace Game.World.Views.Floor0
                 //------------------
                 case TEXT_STATE.FADE_OUT:
                     {
-                        float fAlpha = (float)elapsed.TotalSeconds * 255.0f * 0.5f;
-                        m_text_alpha -= fAlpha;
+                        m_text_alpha -= (float)elapsed.TotalSeconds * 255.0f * 0.5f;
                         // Alpha is clamped at 0, so the byte cast in Draw never wraps.
                         if (m_text_alpha <= 0.0f)
                         {
