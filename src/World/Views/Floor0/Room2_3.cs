@@ -101,9 +101,7 @@ namespace Game.World.Views.Floor0
         //------------------------------------------------
         public override bool HandleUseEvent(string s_event)
         {
-            bool handled = base.HandleUseEvent(s_event);
-
-            return handled;
+            return base.HandleUseEvent(s_event);
         }
         //------------------------------------------------
         public override void HandleEvent(string s_event)
