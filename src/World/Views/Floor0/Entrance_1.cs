@@ -43,8 +43,8 @@ namespace Game.World.Views.Floor0
             ViewTrigger view_trigger = new ViewTrigger(m_game, this, m_room.GetView("Room1_1"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_TO_BLACK);
             // The door click plays the shared door sound as it fades to Room1_1.
             view_trigger.m_sound = m_game.m_door_open;
-            CursorTrigger zoom_trigger = new CursorTrigger(m_game, new Rectangle(570, 190, 180, 390), view_trigger, Trigger.TRIGGER_TYPE.USE);
-            m_triggers.Add(zoom_trigger);
+            CursorTrigger door_trigger = new CursorTrigger(m_game, new Rectangle(570, 190, 180, 390), view_trigger, Trigger.TRIGGER_TYPE.USE);
+            m_triggers.Add(door_trigger);
 
             //elevator
             if (m_game.m_game_data.GetState("Elevator.ShowHands") != "")
