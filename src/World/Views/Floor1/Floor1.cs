@@ -36,7 +36,7 @@ namespace Game.World.Views.Floor1
             ViewTrigger t = new ViewTrigger(m_game, this, m_room.GetView("Hallway_1"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_TO_BLACK);
             t.m_sound = m_game.m_door_open;
             // The use area spans x 390 to 890 over the full 720 height.
-            CursorTrigger c = new CursorTrigger(m_game, new Rectangle(390, 0, 500, 720), t, Trigger.TRIGGER_TYPE.USE);
+            CursorTrigger c = new CursorTrigger(m_game, new Rectangle(390, 0, 500, Game.VIEW_RECT.Height), t, Trigger.TRIGGER_TYPE.USE);
             m_triggers.Add(c);
             #endregion
         }
