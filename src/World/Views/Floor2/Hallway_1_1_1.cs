@@ -241,11 +241,11 @@ namespace Game.World.Views.Floor2
                 return;
 
             // Back 
-            KeyboardState m_kbs = Keyboard.GetState();
-            GamePadState tgp = GamePad.GetState(Game.PLAYER_INDEX);
+            KeyboardState keyboard = Keyboard.GetState();
+            GamePadState pad = GamePad.GetState(Game.PLAYER_INDEX);
             // The shared m_b_pressed flag makes a held B cancel only once. The direction flags
             // below work the same way.
-            if (tgp.Buttons.B == ButtonState.Pressed || m_kbs.IsKeyDown(Keys.B) == true)
+            if (pad.Buttons.B == ButtonState.Pressed || keyboard.IsKeyDown(Keys.B) == true)
             {
                 if (m_game.m_b_pressed == false)
                 {
@@ -258,9 +258,9 @@ namespace Game.World.Views.Floor2
                 m_game.m_b_pressed = false;
             
             // Move cursor left
-            GamePadState tgps = GamePad.GetState(Game.PLAYER_INDEX);
+            GamePadState move_pad = GamePad.GetState(Game.PLAYER_INDEX);
             // 0.2 is the thumbstick dead zone.
-            if (tgps.ThumbSticks.Left.X < -0.2f || GamePad.GetState(Game.PLAYER_INDEX).DPad.Left == ButtonState.Pressed || m_kbs.IsKeyDown(Keys.Left))
+            if (move_pad.ThumbSticks.Left.X < -0.2f || GamePad.GetState(Game.PLAYER_INDEX).DPad.Left == ButtonState.Pressed || keyboard.IsKeyDown(Keys.Left))
             {
                 if (m_game.m_left_pressed == false)
                 {
@@ -283,8 +283,8 @@ namespace Game.World.Views.Floor2
                 m_game.m_left_pressed = false;
             
             // Move cursor right
-            tgps = GamePad.GetState(Game.PLAYER_INDEX);
-            if (tgps.ThumbSticks.Left.X > 0.2f || GamePad.GetState(Game.PLAYER_INDEX).DPad.Right == ButtonState.Pressed || m_kbs.IsKeyDown(Keys.Right))
+            move_pad = GamePad.GetState(Game.PLAYER_INDEX);
+            if (move_pad.ThumbSticks.Left.X > 0.2f || GamePad.GetState(Game.PLAYER_INDEX).DPad.Right == ButtonState.Pressed || keyboard.IsKeyDown(Keys.Right))
             {
                 if (m_game.m_right_pressed == false)
                 {
@@ -303,8 +303,8 @@ namespace Game.World.Views.Floor2
                 m_game.m_right_pressed = false;
             
             // Move cursor down
-            tgps = GamePad.GetState(Game.PLAYER_INDEX);
-            if (tgps.ThumbSticks.Left.Y < -0.2f || GamePad.GetState(Game.PLAYER_INDEX).DPad.Down == ButtonState.Pressed || m_kbs.IsKeyDown(Keys.Down))
+            move_pad = GamePad.GetState(Game.PLAYER_INDEX);
+            if (move_pad.ThumbSticks.Left.Y < -0.2f || GamePad.GetState(Game.PLAYER_INDEX).DPad.Down == ButtonState.Pressed || keyboard.IsKeyDown(Keys.Down))
             {
                 if (m_game.m_down_pressed == false)
                 {
@@ -329,8 +329,8 @@ namespace Game.World.Views.Floor2
                 m_game.m_down_pressed = false;
             
             // Move cursor up
-            tgps = GamePad.GetState(Game.PLAYER_INDEX);
-            if (tgps.ThumbSticks.Left.Y > 0.2f || GamePad.GetState(Game.PLAYER_INDEX).DPad.Up == ButtonState.Pressed || m_kbs.IsKeyDown(Keys.Up))
+            move_pad = GamePad.GetState(Game.PLAYER_INDEX);
+            if (move_pad.ThumbSticks.Left.Y > 0.2f || GamePad.GetState(Game.PLAYER_INDEX).DPad.Up == ButtonState.Pressed || keyboard.IsKeyDown(Keys.Up))
             {
                 if (m_game.m_up_pressed == false)
                 {
