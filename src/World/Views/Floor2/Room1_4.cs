@@ -43,8 +43,8 @@ namespace Game.World.Views.Floor2
             viewTrigger.m_sound = m_game.m_door_open;
 
             // Use area spans x 170 to 340 and y 230 to 600.
-            CursorTrigger tigger = new CursorTrigger(m_game, new Rectangle(170, 230, 170, 370), viewTrigger, Trigger.TRIGGER_TYPE.USE);            
-            m_triggers.Add(tigger);
+            CursorTrigger trigger = new CursorTrigger(m_game, new Rectangle(170, 230, 170, 370), viewTrigger, Trigger.TRIGGER_TYPE.USE);            
+            m_triggers.Add(trigger);
         }
 
         public override bool HandleUseEvent(string s_event)

@@ -31,8 +31,8 @@ namespace Game.World.Views.Floor2
             ViewTrigger viewTrigger = new ViewTrigger(m_game, this, m_room.GetView("Hallway_1"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_OUT);
 
             // Use area spans x 570 to 820 and y 100 to 650.
-            CursorTrigger tigger = new CursorTrigger(m_game, new Rectangle(570, 100, 250, 550), viewTrigger, Trigger.TRIGGER_TYPE.USE);
-            m_triggers.Add(tigger);
+            CursorTrigger trigger = new CursorTrigger(m_game, new Rectangle(570, 100, 250, 550), viewTrigger, Trigger.TRIGGER_TYPE.USE);
+            m_triggers.Add(trigger);
 
             // Reapplies the completed door scene when the view is set up again. The event below
             // applies it while the view is live.
