@@ -445,7 +445,7 @@ namespace Game.World.Views.Floor2
                         // example, a ball 50 px right of the centre gives 0.25, which tilts the
                         // normal by 0.125 before normalizing, so the ball leaves further to the
                         // right.
-                        float x = ((m_ball_pos.X + ((float)m_ball.Width * 0.5f)) - (m_pad_pos.X + (float)m_pad.Width * 0.5f)) / 200.0f;
+                        float x = ((m_ball_pos.X + (m_ball.Width * 0.5f)) - (m_pad_pos.X + m_pad.Width * 0.5f)) / 200.0f;
                         Vector2 N = -Vector2.UnitY;
                         N.X += x * 0.5f;
                         N.Normalize();
