@@ -243,8 +243,6 @@ namespace Game.World.Views.Floor2
                 }
             }
 
-            KeyboardState keyboardState = Keyboard.GetState();
-
             switch (m_game_state)
             {
                 case GAME_STATE.PRESS_A:
