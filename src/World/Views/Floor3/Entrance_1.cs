@@ -31,13 +31,13 @@ namespace Game.World.Views.Floor3
         public override void Setup()
         {
             m_down_trigger = new ViewTrigger(m_game, this, m_room.GetView("Entrance_2"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.DOWN);
-            ViewTrigger elevatorHanles = new ViewTrigger(m_game, this, m_room.GetView("Entrance_1_1"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_OUT);
+            ViewTrigger card_reader_trigger = new ViewTrigger(m_game, this, m_room.GetView("Entrance_1_1"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_OUT);
             
-            CursorTrigger elevatorHandlesC = new CursorTrigger(m_game, new Rectangle(760, 310, 40, 70), elevatorHanles, Trigger.TRIGGER_TYPE.ZOOM_SMALL);
+            CursorTrigger card_reader_cursor = new CursorTrigger(m_game, new Rectangle(760, 310, 40, 70), card_reader_trigger, Trigger.TRIGGER_TYPE.ZOOM_SMALL);
            
             // This must be added first. HandleFloor3Unlocked disables m_triggers[0], so adding a
             // trigger before this one changes which trigger gets disabled.
-            m_triggers.Add(elevatorHandlesC);
+            m_triggers.Add(card_reader_cursor);
 
             // Clicking the door raises onEntranceDoor. HandleEvent then shows the locked text or
             // fires m_door_trigger.
