@@ -312,11 +312,11 @@ namespace Game.World.Views.Floor3
 			}
 
 			// Keyboard support
-			KeyboardState Keyboard_state = Keyboard.GetState();
-			GamePadState GamePad_state = GamePad.GetState(Game.PLAYER_INDEX);
+			KeyboardState keyboard_state = Keyboard.GetState();
+			GamePadState gamepad_state = GamePad.GetState(Game.PLAYER_INDEX);
 
-			if (Keyboard_state.IsKeyDown(Keys.Left) ||
-				GamePad_state.ThumbSticks.Left.X < -0.2f ||
+			if (keyboard_state.IsKeyDown(Keys.Left) ||
+				gamepad_state.ThumbSticks.Left.X < -0.2f ||
 				GamePad.GetState(Game.PLAYER_INDEX).DPad.Left == ButtonState.Pressed)
 			{
 				// The shared pressed flag lets a held key or stick move the cursor one step only.
@@ -342,8 +342,8 @@ namespace Game.World.Views.Floor3
 			}
 			else m_game.m_left_pressed = false;
 
-			if (Keyboard_state.IsKeyDown(Keys.Right) ||
-				GamePad_state.ThumbSticks.Left.X > 0.2f ||
+			if (keyboard_state.IsKeyDown(Keys.Right) ||
+				gamepad_state.ThumbSticks.Left.X > 0.2f ||
 				GamePad.GetState(Game.PLAYER_INDEX).DPad.Right == ButtonState.Pressed)
 			{
 				if (!m_game.m_right_pressed)
@@ -364,8 +364,8 @@ namespace Game.World.Views.Floor3
 			}
 			else m_game.m_right_pressed = false;
 
-			if (Keyboard_state.IsKeyDown(Keys.Down) ||
-				GamePad_state.ThumbSticks.Left.Y < -0.2f ||
+			if (keyboard_state.IsKeyDown(Keys.Down) ||
+				gamepad_state.ThumbSticks.Left.Y < -0.2f ||
 				GamePad.GetState(Game.PLAYER_INDEX).DPad.Down == ButtonState.Pressed)
 			{
 				if (!m_game.m_down_pressed)
@@ -386,8 +386,8 @@ namespace Game.World.Views.Floor3
 			}
 			else m_game.m_down_pressed = false;
 
-			if (Keyboard_state.IsKeyDown(Keys.Up) ||
-				GamePad_state.ThumbSticks.Left.Y > 0.2f ||
+			if (keyboard_state.IsKeyDown(Keys.Up) ||
+				gamepad_state.ThumbSticks.Left.Y > 0.2f ||
 				GamePad.GetState(Game.PLAYER_INDEX).DPad.Up == ButtonState.Pressed)
 			{
 				if (!m_game.m_up_pressed)
