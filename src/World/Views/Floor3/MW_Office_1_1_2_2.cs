@@ -41,9 +41,9 @@ namespace Game.World.Views.Floor3
       m_enable_navigator = false;
       m_hud_state = HUD.HUD_STATE.NONE;
       
-      m_family_sound = (SoundEffect)m_room.m_CL.LoadSound(m_room.m_content_path + "MW_Office/Sound/family_dead");
-      m_hungup_sound = (SoundEffect)m_room.m_CL.LoadSound(m_room.m_content_path + "MW_Office/Sound/phone_hangup");
-      m_pickup_sound = (SoundEffect)m_room.m_CL.LoadSound("Sound/phone_button");
+      m_family_sound = m_room.m_CL.LoadSound(m_room.m_content_path + "MW_Office/Sound/family_dead");
+      m_hungup_sound = m_room.m_CL.LoadSound(m_room.m_content_path + "MW_Office/Sound/phone_hangup");
+      m_pickup_sound = m_room.m_CL.LoadSound("Sound/phone_button");
     }
 
     public override void Clear()

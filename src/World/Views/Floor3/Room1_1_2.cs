@@ -20,7 +20,7 @@ namespace Game.World.Views.Floor3
             // Scene 0 shows the vent grid in place and scene 1 shows it removed.
             m_scenes.Add(m_room.m_CL.LoadTexture(m_room.m_content_path + "Room1/anne_room_vent_zoom"));
             m_scenes.Add(m_room.m_CL.LoadTexture(m_room.m_content_path + "Room1/anne_room_vent_zoom2"));
-            m_fade_animation = new AlphaAnimation(game, (uint)25, false, m_scenes[m_current_scene]);
+            m_fade_animation = new AlphaAnimation(game, 25, false, m_scenes[m_current_scene]);
 
             m_enable_navigator = false;
 
