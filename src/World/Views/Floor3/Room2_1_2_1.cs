@@ -35,9 +35,9 @@ namespace Game.World.Views.Floor3
 
             // Added first, so HandleUseEvent reaches it as m_triggers[0]. Adding another trigger
             // before it here would make the right card fire a different trigger.
-            ViewTrigger ny = new ViewTrigger(m_game, this, m_room.GetView("Room2_1_2"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_TO_BLACK);
-            ny.m_sound = m_lock_sound;
-            m_triggers.Add(ny);
+            ViewTrigger unlock_trigger = new ViewTrigger(m_game, this, m_room.GetView("Room2_1_2"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_TO_BLACK);
+            unlock_trigger.m_sound = m_lock_sound;
+            m_triggers.Add(unlock_trigger);
 
             // Spans the whole view, so a click anywhere shows the access-card hint.
             CursorTrigger ct = new CursorTrigger(m_game, Game.VIEW_RECT, "Room2_1_2_1.onCardReader01", Trigger.TRIGGER_TYPE.ZOOM);
