@@ -38,9 +38,9 @@ namespace Game.World.Views.Floor3
 
             // The clickable vent area raises onVent so the phone state can be handled before
             // leaving.
-            CursorTrigger dialog_trigger = new CursorTrigger(m_game, new Rectangle(500, 100, 340, 400), "MW_Office_1_3.onVent", Trigger.TRIGGER_TYPE.USE);
-            dialog_trigger.m_activate_own = true;
-            m_triggers.Add(dialog_trigger);
+            CursorTrigger vent_trigger = new CursorTrigger(m_game, new Rectangle(500, 100, 340, 400), "MW_Office_1_3.onVent", Trigger.TRIGGER_TYPE.USE);
+            vent_trigger.m_activate_own = true;
+            m_triggers.Add(vent_trigger);
             
         }
 
