@@ -229,9 +229,9 @@ namespace Game.World.Views.Floor3
             m_failed_trigger.m_render_to_scene = true;
 
             // Main zoom trigger
-            CursorTrigger trigger1 = new CursorTrigger(m_game, Game.VIEW_RECT, "MW_Office_1_2.onZoom", CursorTrigger.TRIGGER_TYPE.ZOOM);
-            trigger1.m_activate_own = true;
-            m_triggers.Add(trigger1);
+            CursorTrigger trigger = new CursorTrigger(m_game, Game.VIEW_RECT, "MW_Office_1_2.onZoom", CursorTrigger.TRIGGER_TYPE.ZOOM);
+            trigger.m_activate_own = true;
+            m_triggers.Add(trigger);
 
             // Test if puzzle completed
             if (m_game.m_game_data.GetState("Floor3.Puzzle02.Completed") == "1")

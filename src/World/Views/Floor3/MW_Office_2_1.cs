@@ -68,8 +68,8 @@ namespace Game.World.Views.Floor3
             drawer_trigger.m_sound = m_drawer_sound;
             // The drawer area is a zoom trigger. It plays the drawer sound and fades into the
             // MW_Office_2_1_1 close-up.
-            CursorTrigger trigger1 = new CursorTrigger(m_game, new Rectangle(530, 330, 170, 100), drawer_trigger, CursorTrigger.TRIGGER_TYPE.ZOOM);
-            m_triggers.Add(trigger1);
+            CursorTrigger trigger = new CursorTrigger(m_game, new Rectangle(530, 330, 170, 100), drawer_trigger, CursorTrigger.TRIGGER_TYPE.ZOOM);
+            m_triggers.Add(trigger);
         }
 
         /// <summary>
