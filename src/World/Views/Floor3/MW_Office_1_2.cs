@@ -644,24 +644,22 @@ namespace Game.World.Views.Floor3
                 // The dot is centred on the cursor. A dot drawn near the edge indexes outside
                 // m_pixels; the catch then skips the rest of the dot and the texture upload for
                 // that frame.
-                Point x_coord = new Point((int)Math.Round(m_game.m_cursor.m_pos.X - m_dot.Width / 2), (int)Math.Round(m_game.m_cursor.m_pos.Y - m_dot.Height / 2));
-                // x walks rows (up to Height) and y walks columns (up to Width). Both index
-                // formulas rely on this swapped naming.
-                for (int x = 0; x < m_dot.Height; ++x)
+                Point dot_corner = new Point((int)Math.Round(m_game.m_cursor.m_pos.X - m_dot.Width / 2), (int)Math.Round(m_game.m_cursor.m_pos.Y - m_dot.Height / 2));
+                for (int row = 0; row < m_dot.Height; ++row)
                 {
-                    for (int y = 0; y < m_dot.Width; ++y)
+                    for (int col = 0; col < m_dot.Width; ++col)
                     {
-                        int actual_alpha = m_pixels[x_coord.X + y + (x_coord.Y + x) * m_draw_texture.Width].A;
-                        int dot_alpha = m_dot_pixels[y + x * m_dot.Width].A;
+                        int trail_alpha = m_pixels[dot_corner.X + col + (dot_corner.Y + row) * m_draw_texture.Width].A;
+                        int dot_alpha = m_dot_pixels[col + row * m_dot.Width].A;
                         // Alpha is added up and capped at 255, so repeated passes darken the trail
                         // until it is fully opaque.
-                        if (actual_alpha + dot_alpha > 255)
+                        if (trail_alpha + dot_alpha > 255)
                         {
-                            m_pixels[x_coord.X + y + (x_coord.Y + x) * m_draw_texture.Width].A = 0xFF;
+                            m_pixels[dot_corner.X + col + (dot_corner.Y + row) * m_draw_texture.Width].A = 0xFF;
                         }
                         else
                         {
-                            m_pixels[x_coord.X + y + (x_coord.Y + x) * m_draw_texture.Width].A += m_dot_pixels[y + x * m_dot.Width].A;
+                            m_pixels[dot_corner.X + col + (dot_corner.Y + row) * m_draw_texture.Width].A += m_dot_pixels[col + row * m_dot.Width].A;
                         }
                     }
                 }
