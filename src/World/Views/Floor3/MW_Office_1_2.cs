@@ -597,16 +597,16 @@ namespace Game.World.Views.Floor3
                     SB.Draw(m_pen, new Vector2(m_game.m_cursor.m_pos.X, m_game.m_cursor.m_pos.Y - m_pen.Height), Color.White);
 
                     {
-                        Vector2 x_pos = new Vector2(Game.TS_AREA.Left, Game.TS_AREA.Bottom);
-                        x_pos.Y -= m_LS.Height;
-                        x_pos.Y += 5;
+                        Vector2 ls_pos = new Vector2(Game.TS_AREA.Left, Game.TS_AREA.Bottom);
+                        ls_pos.Y -= m_LS.Height;
+                        ls_pos.Y += 5;
                         string ls_text = "DRAW";
                         Vector2 ls_size = m_game.m_hud.m_font.MeasureString(ls_text);
-                        SB.Draw(m_LS, x_pos, Color.White);
-                        x_pos.Y += 5;
-                        x_pos.X += m_LS.Width + 10;
-                        SB.DrawString(m_game.m_hud.m_font, ls_text, new Vector2(x_pos.X + 1.0f, x_pos.Y + 2.0f), Color.Black);
-                        SB.DrawString(m_game.m_hud.m_font, ls_text, x_pos, Color.White);
+                        SB.Draw(m_LS, ls_pos, Color.White);
+                        ls_pos.Y += 5;
+                        ls_pos.X += m_LS.Width + 10;
+                        SB.DrawString(m_game.m_hud.m_font, ls_text, new Vector2(ls_pos.X + 1.0f, ls_pos.Y + 2.0f), Color.Black);
+                        SB.DrawString(m_game.m_hud.m_font, ls_text, ls_pos, Color.White);
                     }
 
                     SB.End();
