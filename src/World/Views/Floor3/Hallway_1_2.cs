@@ -36,11 +36,7 @@ namespace Game.World.Views.Floor3
 
         public override bool HandleUseEvent(string s_event)
         {
-            bool event_passed = true;
-
-            event_passed = base.HandleUseEvent(s_event);
-
-            return event_passed;
+            return base.HandleUseEvent(s_event);
         }
 
         public override void HandleEvent(string s_event)
