@@ -601,7 +601,6 @@ namespace Game.World.Views.Floor3
                         ls_pos.Y -= m_LS.Height;
                         ls_pos.Y += 5;
                         string ls_text = "DRAW";
-                        Vector2 ls_size = m_game.m_hud.m_font.MeasureString(ls_text);
                         SB.Draw(m_LS, ls_pos, Color.White);
                         ls_pos.Y += 5;
                         ls_pos.X += m_LS.Width + 10;
