@@ -387,17 +387,17 @@ namespace Game.World.Views.Floor3
                     // The icon, a 10 px gap and the text are centred as one block. For example, a
                     // 40 px icon and 150 px text give 200, so on an 800 px wide view the block
                     // starts at x = 300.
-                    float total_width_of_text = m_game.m_inventory.m_LS.Width + 10 + t_size.X;
+                    float hint_width = m_game.m_inventory.m_LS.Width + 10 + t_size.X;
 
-                    Vector2 other_position = new Vector2((Game.VIEW_RECT.Width - total_width_of_text) / 2, Game.TS_AREA.Bottom - m_game.m_inventory.m_LS.Height);
+                    Vector2 hint_pos = new Vector2((Game.VIEW_RECT.Width - hint_width) / 2, Game.TS_AREA.Bottom - m_game.m_inventory.m_LS.Height);
 
                     SB.Begin(SpriteBlendMode.AlphaBlend);
-                    SB.Draw(m_game.m_inventory.m_LS, other_position, Color.White);
+                    SB.Draw(m_game.m_inventory.m_LS, hint_pos, Color.White);
                     SB.End();
 
-                    other_position.X += m_game.m_inventory.m_LS.Width + 10;
-                    other_position.Y += 6;
-                    m_game.m_hud.DrawText(SB, TURN_LEFT_RIGHT, other_position);
+                    hint_pos.X += m_game.m_inventory.m_LS.Width + 10;
+                    hint_pos.Y += 6;
+                    m_game.m_hud.DrawText(SB, TURN_LEFT_RIGHT, hint_pos);
                 }
             }
             catch (Exception e)
