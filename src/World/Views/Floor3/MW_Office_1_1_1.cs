@@ -713,14 +713,14 @@ namespace Game.World.Views.Floor3
 					// Second pass draws the overlay only where the stencil test passes, so it
 					// takes the tile's outline instead of a rectangle.
 					SB.Begin(SpriteBlendMode.AlphaBlend);
-					Vector2 tmp = Vector2.Zero;
+					Vector2 cell = Vector2.Zero;
 					// The overlay cell comes from the tile's home slot, so the effect travels with
 					// the tile. For example, id 7 is row 1, col 2, which samples from (228, 140).
-					tmp.Y = (int)Math.Floor((float)(m_parts[x + y * 5].m_id / 5));
-					tmp.X = m_parts[x + y * 5].m_id - tmp.Y * 5;
-					tmp.X *= 114;
-					tmp.Y *= 140;
-					SB.Draw(m_overlay, pos, new Rectangle((int)tmp.X, (int)tmp.Y, m_parts[x + y * 5].m_texture.Width, m_parts[x + y * 5].m_texture.Height), new Color(255, 255, 255, (byte)m_overlay_alpha));
+					cell.Y = (int)Math.Floor((float)(m_parts[x + y * 5].m_id / 5));
+					cell.X = m_parts[x + y * 5].m_id - cell.Y * 5;
+					cell.X *= 114;
+					cell.Y *= 140;
+					SB.Draw(m_overlay, pos, new Rectangle((int)cell.X, (int)cell.Y, m_parts[x + y * 5].m_texture.Width, m_parts[x + y * 5].m_texture.Height), new Color(255, 255, 255, (byte)m_overlay_alpha));
 					SB.End();
 					SB.GraphicsDevice.RenderState.ColorWriteChannels = ColorWriteChannels.All;
 					// Stencil is turned off after each tile so later sprite batches draw normally.
@@ -813,11 +813,11 @@ namespace Game.World.Views.Floor3
 					SB.GraphicsDevice.RenderState.StencilPass = StencilOperation.Keep;
 					SB.GraphicsDevice.RenderState.ReferenceStencil = 2;
 					SB.Begin(SpriteBlendMode.AlphaBlend);
-					Vector2 tmp = Vector2.Zero;
-					tmp.Y = (int)Math.Floor((float)(m_fade_part_1.m_id / 5));
-					tmp.X = m_fade_part_1.m_id - tmp.Y * 5;
-					tmp.X *= 114;
-					tmp.Y *= 140;
+					Vector2 cell = Vector2.Zero;
+					cell.Y = (int)Math.Floor((float)(m_fade_part_1.m_id / 5));
+					cell.X = m_fade_part_1.m_id - cell.Y * 5;
+					cell.X *= 114;
+					cell.Y *= 140;
 					// Overlay fades along with the image. For example, overlay 192 and fade 200
 					// give 192 - 55 = 137, clamped to the range 0 to m_overlay_alpha.
 					float alpha = m_overlay_alpha - (255 - m_fade_alpha);
@@ -825,7 +825,7 @@ namespace Game.World.Views.Floor3
 						alpha = m_overlay_alpha;
 					if (alpha < 0)
 						alpha = 0;
-					SB.Draw(m_overlay, new Vector2(pos.X + (PART_WIDTH + SPACING) * col, pos.Y + (PART_HEIGHT + SPACING) * row), new Rectangle((int)tmp.X, (int)tmp.Y, m_fade_part_1.m_texture.Width, m_fade_part_1.m_texture.Height), new Color(255, 255, 255, (byte)alpha));
+					SB.Draw(m_overlay, new Vector2(pos.X + (PART_WIDTH + SPACING) * col, pos.Y + (PART_HEIGHT + SPACING) * row), new Rectangle((int)cell.X, (int)cell.Y, m_fade_part_1.m_texture.Width, m_fade_part_1.m_texture.Height), new Color(255, 255, 255, (byte)alpha));
 					SB.End();
 					SB.GraphicsDevice.RenderState.ColorWriteChannels = ColorWriteChannels.All;
 					SB.GraphicsDevice.RenderState.StencilEnable = false;
@@ -857,13 +857,13 @@ namespace Game.World.Views.Floor3
 					SB.GraphicsDevice.RenderState.StencilPass = StencilOperation.Keep;
 					SB.GraphicsDevice.RenderState.ReferenceStencil = 3;
 					SB.Begin(SpriteBlendMode.AlphaBlend);
-					tmp = Vector2.Zero;
-					tmp.Y = (int)Math.Floor((float)(m_fade_part_2.m_id / 5));
-					tmp.X = m_fade_part_2.m_id - tmp.Y * 5;
-					tmp.X *= 114;
-					tmp.Y *= 140;
+					cell = Vector2.Zero;
+					cell.Y = (int)Math.Floor((float)(m_fade_part_2.m_id / 5));
+					cell.X = m_fade_part_2.m_id - cell.Y * 5;
+					cell.X *= 114;
+					cell.Y *= 140;
 					// Reuses the alpha worked out for the first tile, since both fade together.
-					SB.Draw(m_overlay, new Vector2(pos.X + (PART_WIDTH + SPACING) * col, pos.Y + (PART_HEIGHT + SPACING) * row), new Rectangle((int)tmp.X, (int)tmp.Y, m_fade_part_2.m_texture.Width, m_fade_part_2.m_texture.Height), new Color(255, 255, 255, (byte)alpha));
+					SB.Draw(m_overlay, new Vector2(pos.X + (PART_WIDTH + SPACING) * col, pos.Y + (PART_HEIGHT + SPACING) * row), new Rectangle((int)cell.X, (int)cell.Y, m_fade_part_2.m_texture.Width, m_fade_part_2.m_texture.Height), new Color(255, 255, 255, (byte)alpha));
 					SB.End();
 					SB.GraphicsDevice.RenderState.ColorWriteChannels = ColorWriteChannels.All;
 					SB.GraphicsDevice.RenderState.StencilEnable = false;
