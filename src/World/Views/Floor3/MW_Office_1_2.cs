@@ -229,9 +229,9 @@ namespace Game.World.Views.Floor3
             m_failed_trigger.m_render_to_scene = true;
 
             // Main zoom trigger
-            CursorTrigger trigger1 = new CursorTrigger(m_game, Game.VIEW_RECT, "MW_Office_1_2.onZoom", CursorTrigger.TRIGGER_TYPE.ZOOM);
-            trigger1.m_activate_own = true;
-            m_triggers.Add(trigger1);
+            CursorTrigger trigger = new CursorTrigger(m_game, Game.VIEW_RECT, "MW_Office_1_2.onZoom", CursorTrigger.TRIGGER_TYPE.ZOOM);
+            trigger.m_activate_own = true;
+            m_triggers.Add(trigger);
 
             // Test if puzzle completed
             if (m_game.m_game_data.GetState("Floor3.Puzzle02.Completed") == "1")
@@ -597,16 +597,15 @@ namespace Game.World.Views.Floor3
                     SB.Draw(m_pen, new Vector2(m_game.m_cursor.m_pos.X, m_game.m_cursor.m_pos.Y - m_pen.Height), Color.White);
 
                     {
-                        Vector2 x_pos = new Vector2(Game.TS_AREA.Left, Game.TS_AREA.Bottom);
-                        x_pos.Y -= m_LS.Height;
-                        x_pos.Y += 5;
+                        Vector2 ls_pos = new Vector2(Game.TS_AREA.Left, Game.TS_AREA.Bottom);
+                        ls_pos.Y -= m_LS.Height;
+                        ls_pos.Y += 5;
                         string ls_text = "DRAW";
-                        Vector2 ls_size = m_game.m_hud.m_font.MeasureString(ls_text);
-                        SB.Draw(m_LS, x_pos, Color.White);
-                        x_pos.Y += 5;
-                        x_pos.X += m_LS.Width + 10;
-                        SB.DrawString(m_game.m_hud.m_font, ls_text, new Vector2(x_pos.X + 1.0f, x_pos.Y + 2.0f), Color.Black);
-                        SB.DrawString(m_game.m_hud.m_font, ls_text, x_pos, Color.White);
+                        SB.Draw(m_LS, ls_pos, Color.White);
+                        ls_pos.Y += 5;
+                        ls_pos.X += m_LS.Width + 10;
+                        SB.DrawString(m_game.m_hud.m_font, ls_text, new Vector2(ls_pos.X + 1.0f, ls_pos.Y + 2.0f), Color.Black);
+                        SB.DrawString(m_game.m_hud.m_font, ls_text, ls_pos, Color.White);
                     }
 
                     SB.End();
@@ -644,24 +643,22 @@ namespace Game.World.Views.Floor3
                 // The dot is centred on the cursor. A dot drawn near the edge indexes outside
                 // m_pixels; the catch then skips the rest of the dot and the texture upload for
                 // that frame.
-                Point x_coord = new Point((int)Math.Round(m_game.m_cursor.m_pos.X - m_dot.Width / 2), (int)Math.Round(m_game.m_cursor.m_pos.Y - m_dot.Height / 2));
-                // x walks rows (up to Height) and y walks columns (up to Width). Both index
-                // formulas rely on this swapped naming.
-                for (int x = 0; x < m_dot.Height; ++x)
+                Point dot_corner = new Point((int)Math.Round(m_game.m_cursor.m_pos.X - m_dot.Width / 2), (int)Math.Round(m_game.m_cursor.m_pos.Y - m_dot.Height / 2));
+                for (int row = 0; row < m_dot.Height; ++row)
                 {
-                    for (int y = 0; y < m_dot.Width; ++y)
+                    for (int col = 0; col < m_dot.Width; ++col)
                     {
-                        int actual_alpha = m_pixels[x_coord.X + y + (x_coord.Y + x) * m_draw_texture.Width].A;
-                        int dot_alpha = m_dot_pixels[y + x * m_dot.Width].A;
+                        int trail_alpha = m_pixels[dot_corner.X + col + (dot_corner.Y + row) * m_draw_texture.Width].A;
+                        int dot_alpha = m_dot_pixels[col + row * m_dot.Width].A;
                         // Alpha is added up and capped at 255, so repeated passes darken the trail
                         // until it is fully opaque.
-                        if (actual_alpha + dot_alpha > 255)
+                        if (trail_alpha + dot_alpha > 255)
                         {
-                            m_pixels[x_coord.X + y + (x_coord.Y + x) * m_draw_texture.Width].A = 0xFF;
+                            m_pixels[dot_corner.X + col + (dot_corner.Y + row) * m_draw_texture.Width].A = 0xFF;
                         }
                         else
                         {
-                            m_pixels[x_coord.X + y + (x_coord.Y + x) * m_draw_texture.Width].A += m_dot_pixels[y + x * m_dot.Width].A;
+                            m_pixels[dot_corner.X + col + (dot_corner.Y + row) * m_draw_texture.Width].A += m_dot_pixels[col + row * m_dot.Width].A;
                         }
                     }
                 }
