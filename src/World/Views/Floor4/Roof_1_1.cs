@@ -20,7 +20,7 @@ namespace Game.World.Views.Floor4
             m_scenes.Add(m_room.m_CL.LoadTexture(m_room.m_content_path + "Roof/cipher_zoom_card"));
             m_scenes.Add(m_room.m_CL.LoadTexture(m_room.m_content_path + "Roof/cipher_zoom_nocard"));
             m_scenes.Add(m_room.m_CL.LoadTexture(m_room.m_content_path + "Roof/cipher_zoom_bricks"));
-            m_fade_animation = new AlphaAnimation(game, (uint)25, false, m_scenes[m_current_scene]);
+            m_fade_animation = new AlphaAnimation(game, 25, false, m_scenes[m_current_scene]);
             m_enable_navigator = false;
 
             m_hud_state = HUD.HUD_STATE.BACK;
