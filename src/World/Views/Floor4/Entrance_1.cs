@@ -69,8 +69,8 @@ namespace Game.World.Views.Floor4
             elevator_trigger.m_sound = m_game.m_door_open;
             // This area covers the elevator door; using it plays the door sound and fades to black
             // onto the roof view.
-            CursorTrigger trigger3 = new CursorTrigger(m_game, new Rectangle(568, 194, 172, 386), elevator_trigger, CursorTrigger.TRIGGER_TYPE.USE);
-            m_triggers.Add(trigger3);
+            CursorTrigger trigger = new CursorTrigger(m_game, new Rectangle(568, 194, 172, 386), elevator_trigger, CursorTrigger.TRIGGER_TYPE.USE);
+            m_triggers.Add(trigger);
 
             // An empty state means the hands hint was never enabled, so the default down animation
             // is kept.

@@ -39,8 +39,8 @@ namespace Game.World.Views.Floor4
             tr.m_activate_own = true;
             m_triggers.Add(tr);
 
-            ViewTrigger bt = new ViewTrigger(m_game, this, m_room.GetView("Roof_1_2"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_OUT);
-            tr = new CursorTrigger(m_game, new Rectangle(630, 100, 170, 80), bt, Trigger.TRIGGER_TYPE.ZOOM);
+            ViewTrigger bricks_trigger = new ViewTrigger(m_game, this, m_room.GetView("Roof_1_2"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_OUT);
+            tr = new CursorTrigger(m_game, new Rectangle(630, 100, 170, 80), bricks_trigger, Trigger.TRIGGER_TYPE.ZOOM);
             tr.m_enabled = false;
             m_triggers.Add(tr);
 
