@@ -20,7 +20,7 @@ namespace Game.World.Views.Floor4
             m_scenes.Add(m_room.m_CL.LoadTexture(m_room.m_content_path + "Roof/cipher_zoom_card"));
             m_scenes.Add(m_room.m_CL.LoadTexture(m_room.m_content_path + "Roof/cipher_zoom_nocard"));
             m_scenes.Add(m_room.m_CL.LoadTexture(m_room.m_content_path + "Roof/cipher_zoom_bricks"));
-            m_fade_animation = new AlphaAnimation(game, (uint)25, false, m_scenes[m_current_scene]);
+            m_fade_animation = new AlphaAnimation(game, 25, false, m_scenes[m_current_scene]);
             m_enable_navigator = false;
 
             m_hud_state = HUD.HUD_STATE.BACK;
@@ -39,8 +39,8 @@ namespace Game.World.Views.Floor4
             tr.m_activate_own = true;
             m_triggers.Add(tr);
 
-            ViewTrigger bt = new ViewTrigger(m_game, this, m_room.GetView("Roof_1_2"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_OUT);
-            tr = new CursorTrigger(m_game, new Rectangle(630, 100, 170, 80), bt, Trigger.TRIGGER_TYPE.ZOOM);
+            ViewTrigger bricks_trigger = new ViewTrigger(m_game, this, m_room.GetView("Roof_1_2"), ViewTrigger.VIEWTRIGGER_ANIM_TYPE.FADE_OUT);
+            tr = new CursorTrigger(m_game, new Rectangle(630, 100, 170, 80), bricks_trigger, Trigger.TRIGGER_TYPE.ZOOM);
             tr.m_enabled = false;
             m_triggers.Add(tr);
 
