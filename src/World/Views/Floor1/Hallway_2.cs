@@ -42,11 +42,7 @@ namespace Game.World.Views.Floor1
         }
         public override bool HandleUseEvent(string s_event)
         {
-            bool event_passed = true;
-            
-            event_passed = base.HandleUseEvent(s_event);
-
-            return event_passed;
+            return base.HandleUseEvent(s_event);
         }
 
         public override void HandleEvent(string s_event)
